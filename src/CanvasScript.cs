@@ -760,7 +760,7 @@ public class CanvasScript : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// noAds is disabled here but never enabled in activateTitleButtons.
+	/// Turns off the title buttons, noAds included; activateTitleButtons turns the same set on.
 	/// </summary>
 	public void deactivateTitleButtons(){
 		playButton.interactable = false;
@@ -780,6 +780,7 @@ public class CanvasScript : MonoBehaviour {
 		shareButton.interactable = true;
 		moreButton.interactable = true;
 		settingsButton.interactable = true;
+		noAdsButton.interactable = true;
 		levelsButton.interactable = true;
 	}
 		

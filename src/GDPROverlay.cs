@@ -1,0 +1,5 @@
+/// <summary>
+/// Privacy overlay opened from settings.
+/// </summary>
+public class GDPROverlay : SlideOverlay {
+}
