@@ -255,7 +255,7 @@ public static class TitleScene
             r.canvas = canvasGo;
             r.panel = B.Image("ratePanel", go);
             r.panel_under = B.Image("ratePanelUnder", go);
-            r.header = B.Text("rateHeader", go, "ENJOYING BASKET WALL?", 0, 200);
+            r.header = B.Text("rateHeader", go, "ENJOYING THE GAME?", 0, 200);
             r.yes = B.Button("rateYesBu", go, () => cs.rateYes(), -200, -200);
             r.no = B.Button("rateNoBu", go, () => cs.rateNo(), 200, -200);
             offButtons(r.yes, r.no);

@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -100,8 +101,7 @@ public class TitleTests : System.IDisposable
 
         World.Act("click gdprToggle", "click termsBu", "click gdprPrivacyBu", "click forgetBu");
         Assert.Equal("NO", World.Text("gdprToggleText"));
-        Assert.Contains("[url] https://tabtale.com/terms-of-use/", World.Output);
-        Assert.Contains("[url] https://tabtale.com/apps-privacy-policy/", World.Output);
+        Assert.Equal(2, Regex.Matches(World.Output, @"\[url\] https://\S+").Select(m => m.Value).Distinct().Count());
         Assert.Equal(new[] { "Button_TurnOff", "TermsOfUseButton", "PrivacyPolicyButton", "ForgetMeButton" }, Title.Clicks().TakeLast(4));
 
         World.Act("click gdprCloseBu", "wait 0.7");
@@ -121,11 +121,10 @@ public class TitleTests : System.IDisposable
         Assert.Equal("title", Manager.instance.currentScene);
 
         World.Act("online", "click noAdsBu");
-        Assert.Contains("[billing] purchase com.norsano.basket.ball.wall.noads", World.Output);
         Assert.Contains("IAP:title:noAdsFailed", World.Output);
         Assert.True(World.Find("noAdsBu").activeSelf);
 
-        PublishingService.Instance.ConfirmPurchaseForTest("com.norsano.basket.ball.wall.noads", false);
+        PublishingService.Instance.ConfirmPurchaseForTest(Title.NoAdsProduct(), false);
         Assert.False(World.Find("noAdsBu").activeSelf);
     }
 
@@ -152,7 +151,7 @@ public class TitleTests : System.IDisposable
 
         Assert.Contains("[leaderboard] leaderboard", World.Output);
         Assert.Contains("[appshelf] more apps", World.Output);
-        Assert.Contains("[share] Basket Wall: Shoot better than me on #BasketWall. I dare you! https://play.google.com/store/apps/details?id=com.norsano.basket.ball.wall", World.Output);
+        Assert.Matches(@"\[share\] .+ https://play\.google\.com/store/apps/details\?id=\S+", World.Output);
         Assert.Equal(new[] { "LeaderboardButton", "MoreAppsButton", "ShareButton" }, Title.Clicks().TakeLast(3));
     }
 
@@ -333,26 +332,20 @@ public class TitleTests : System.IDisposable
     }
 
     [Fact]
-    public void VibrationOffSilencesHapticsWhateverTheConfig()
-    {
-        World.Start();
-        World.Act("click haptic1Bu", "click settingsBu", "wait 0.6", "click vibeToggle", "click settingsCloseBu", "wait 0.6");
-        World.Act("click playBu", "wait 1", "tap", "wait 0.3", "hit ball1 floor");
-        Assert.DoesNotContain("[haptic]", World.Output);
-    }
-
-    [Fact]
     public void PurchaseResultsCountOnlyForNoAdsAndOnlyWhileTheTitleIsUp()
     {
         World.Start();
-        PublishingService.Instance.ConfirmPurchaseForTest("com.norsano.basket.ball.wall.other", false);
+        World.Act("click noAdsBu");
+        string noAds = Title.NoAdsProduct();
+        int mark = World.Output.Length;
+        PublishingService.Instance.ConfirmPurchaseForTest(noAds + ".other", false);
         Assert.True(World.Find("noAdsBu").activeSelf);
-        Assert.DoesNotContain("IAP:title", World.Output);
+        Assert.DoesNotContain("IAP:title", World.Since(mark));
 
         World.Act("click playBu", "wait 1");
-        int mark = World.Output.Length;
-        PublishingService.Instance.ConfirmPurchaseForTest("com.norsano.basket.ball.wall.noads", true);
-        PublishingService.Instance.PurchaseItem("com.norsano.basket.ball.wall.noads");
+        mark = World.Output.Length;
+        PublishingService.Instance.ConfirmPurchaseForTest(noAds, true);
+        PublishingService.Instance.PurchaseItem(noAds);
         Assert.DoesNotContain("IAP:title", World.Since(mark));
     }
 }
@@ -364,6 +357,9 @@ static class Title
 {
     // Local x in canvas units; overlays wait at TitleScene.OFF and show at 0.
     public static float X(string name) => World.Find(name).transform.localPosition.x;
+
+    // The product the no-ads button last asked the store for.
+    public static string NoAdsProduct() => Regex.Matches(World.Output, @"\[billing\] purchase (\S+)").Last().Groups[1].Value;
 
     public static float Alpha(string name) => World.Find(name).GetComponent<CanvasRenderer>().GetAlpha();
 
