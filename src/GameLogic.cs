@@ -105,6 +105,7 @@ public class GameLogic : MonoBehaviour
         {
             Manager.instance.hasShot = true;
             scored = false;
+            floor_sc.Reset();
             current.Shoot();
             btScript.Shoot();
             btScript.HideDots();
@@ -257,7 +258,6 @@ public class GameLogic : MonoBehaviour
             return;
         }
         Manager.instance.hasShot = false;
-        floor_sc.Reset();
         current.Reset();
 
         if (scored)

@@ -663,9 +663,8 @@ public class shop : MonoBehaviour {
 	public void hoopTap(bool unlocked,int hoopId,Sprite hoopSprite) {
 		if (unlocked) {
 
-			// Only the first six hoops are unhighlighted here, while BuyHoop clears all of
-			// hoopsList_sc.
-			for (int i = 0; i < 6; i++) {
+			// Every hoop is unhighlighted, as in BuyHoop, before the tapped one highlights itself.
+			for (int i = 0; i < hoopsList_sc.Count; i++) {
 				hoopsList_sc [i].unhighlight ();
 			}
 

@@ -297,4 +297,20 @@ public class GameplayTests : System.IDisposable
         Assert.Equal(3000, At("ball1").y);
         Assert.True(At("ball3").y < 100);
     }
+
+    [Fact]
+    public void OnlyEachShotsFirstFloorContactSounds()
+    {
+        Play();
+        int mark = World.Output.Length;
+        Basket("ball1");
+        World.Act("hit ball1 floor", "wait 0.3");
+        Assert.Equal(1, Bounces(mark));
+
+        mark = World.Output.Length;
+        World.Act("tap", "hit ball1 floor");
+        Assert.Equal(1, Bounces(mark));
+    }
+
+    static int Bounces(int mark) => World.Since(mark).Split('\n').Count(l => l == "[sound] bounce");
 }

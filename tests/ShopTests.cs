@@ -119,6 +119,16 @@ public class ShopTests : System.IDisposable
     // Faults the jobs above rest on.
 
     [Fact]
+    public void EquippingAHoopUnhighlightsEveryOtherHoop()
+    {
+        World.Start();
+        PlayerPrefsX.SetBoolArray("hoopsUnlocked", Enumerable.Repeat(true, 8).ToArray());
+        World.Act("click shopBu", "wait 0.6", "click hoopBu", "wait 0.3", "click hoopBg 8", "click hoopBg 1");
+        Assert.Equal(0, Manager.instance.currentHoop);
+        Assert.Equal(0f, Part(Cells("hoopsList")[7], 0).GetComponent<CanvasRenderer>().GetAlpha());
+    }
+
+    [Fact]
     public void BuyingWithoutEnoughStarsOnlyFlashesAWarningOncePerSecond()
     {
         World.Start();
