@@ -10,7 +10,8 @@ using UnityEngine.UI;
 /// device, steps the frames and delivers what a player and the physics would: taps, clicks, the
 /// back key, collisions and triggers, and the network going on or off.
 /// Input, one action a line: click NAME [N] (the n-th active button of that name) | key escape |
-/// tap | wait SECONDS | hit A B | enter A B | online | offline. Lines starting with # are skipped.
+/// tap | wait SECONDS | hit A B | enter A B | online | offline | video on | video off (a rewarded
+/// video ready or not). Lines starting with # are skipped.
 /// </summary>
 public static class Program
 {
@@ -71,6 +72,9 @@ public static class Program
                 break;
             case "offline":
                 Engine.Reachability = NetworkReachability.NotReachable;
+                break;
+            case "video":
+                PublishingService.Instance.RewardedVideoAvailable = w[1] == "on";
                 break;
             default:
                 Console.WriteLine("(unknown action)");

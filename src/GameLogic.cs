@@ -303,13 +303,30 @@ public class GameLogic : MonoBehaviour
     }
 
     /// <summary>
-    /// With no ball left the continue popup is offered once a round, when ReviveConfig allows it
-    /// for this score; otherwise the round ends.
+    /// With no ball left the mission has failed; a revive from the continue popup, offered once a
+    /// round when ReviveConfig allows it for this score, starts a new one. Otherwise the round ends.
     /// </summary>
     void RoundOver()
     {
         roundOver = true;
         int score = Manager.instance.score;
+        Action<string> failed = OnMissionFailed_Regular;
+        string failType = "regular";
+        if (revived)
+        {
+            failed = OnMissionFailed_AfterReward;
+            failType = "afterReward";
+        }
+        else if (score == 0)
+        {
+            failed = OnMissionFailed_NoHits;
+            failType = "noHits";
+        }
+        if (failed != null)
+        {
+            failed(failType);
+        }
+
         bool newBest = score > PlayerPrefs.GetInt("bestScore");
         if (!revived && score >= ReviveConfig.GetMinScoreForContinue() && (!newBest || ReviveConfig.ShouldShowReviveOnNewBestScore()))
         {
@@ -369,23 +386,6 @@ public class GameLogic : MonoBehaviour
         m.gamesCountTotal++;
         PlayerPrefs.SetInt("gamesCountTotal", m.gamesCountTotal);
         m.gamesInSession++;
-
-        Action<string> failed = OnMissionFailed_Regular;
-        string failType = "regular";
-        if (revived)
-        {
-            failed = OnMissionFailed_AfterReward;
-            failType = "afterReward";
-        }
-        else if (m.score == 0)
-        {
-            failed = OnMissionFailed_NoHits;
-            failType = "noHits";
-        }
-        if (failed != null)
-        {
-            failed(failType);
-        }
 
         unlockBalls();
         GameObject.Find("sceneManager").GetComponent<sManager>().loadTitle();

@@ -87,6 +87,8 @@ public class RoundEndTests : IDisposable
         LoseAll();
         World.Act("wait 0.5");
         Assert.Equal("1", Ev("rvImpression")["rvAvailable"]);
+        // The failed mission is reported before the revive starts a new one.
+        Assert.Equal("noHits", Ev("missionFailed")["failType"]);
         World.Act("click continueBu", "wait 0.5");
 
         Assert.Equal("ReviveButton", Ev("uiInteraction")["UIName"]);
