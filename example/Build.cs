@@ -69,6 +69,15 @@ public static class Build
         return go;
     }
 
+    // A ColorFlashing on go's Text (source 0) or Image (source 1), resting at white.
+    public static void Flashing(GameObject go, int source)
+    {
+        ColorFlashing cf = go.AddComponent<ColorFlashing>();
+        cf.sourceInt = source;
+        cf.origColor = Color.white;
+        cf.gradient = new Gradient();
+    }
+
     public static Sound Sound(string name)
     {
         AudioClip clip = new AudioClip();

@@ -157,7 +157,7 @@ public static class GameplayScene
         for (int i = 0; i < 3; i++)
         {
             texts[i] = B.Text("encourage" + (i + 1), encourage, "NICE!");
-            flashing(texts[i], 0, Color.white);
+            B.Flashing(texts[i], 0);
             texts[i].AddComponent<Encourage>();
         }
         encourageSc.encourage_1 = texts[0];
@@ -269,15 +269,6 @@ public static class GameplayScene
         return go;
     }
 
-    static ColorFlashing flashing(GameObject go, int source, Color color)
-    {
-        ColorFlashing cf = go.AddComponent<ColorFlashing>();
-        cf.sourceInt = source;
-        cf.origColor = color;
-        cf.gradient = new Gradient();
-        return cf;
-    }
-
     // The continue popup waits off screen to the left and slides in. ContinueOverlay_new finds
     // the meter as its child 4, and the revive label and icon as children 2 and 3 of continueBu.
     static ContinueOverlay_new continuePopup(GameObject canvas)
@@ -292,7 +283,7 @@ public static class GameplayScene
         B.Text("continueText", sc.continueGame, "CONTINUE");
         B.Text("continueVideo", sc.continueGame, "WATCH VIDEO", 0, -50);
         B.Image("revive", sc.continueGame, -150, 0);
-        flashing(B.Image("reviveIcon", sc.continueGame, 150, 0), 1, Color.white);
+        B.Flashing(B.Image("reviveIcon", sc.continueGame, 150, 0), 1);
         B.Button("continueMeter", popup, sc.ContinueBool, 0, 150);
         sc.noThanks = B.Button("noThanksBu", popup, sc.NoThanksBool, 0, -500);
         B.Text("noThanksText", sc.noThanks, "NO THANKS");

@@ -49,7 +49,7 @@ public static class TitleScene
             }
             cs.underlay = B.Image("underlay", canvasGo);
             cs.sceneChangerOverlay = B.Image("sceneChangerOverlay", canvasGo);
-            flashing(cs.sceneChangerOverlay, 1);
+            B.Flashing(cs.sceneChangerOverlay, 1);
 
             settingsOverlay();
             gdprOverlay();
@@ -101,11 +101,11 @@ public static class TitleScene
             cs.bestScore = B.UI("bestScore", bestCont);
             B.Text("bestLabel", cs.bestScore, "BEST", 0, 40);
             GameObject bestText = B.Text("bestScoreText", cs.bestScore, "888", 0, -20);
-            flashing(bestText, 0);
+            B.Flashing(bestText, 0);
             GameObject trophy = B.Image("trophy", bestCont, -150, 0);
-            flashing(trophy, 1);
+            B.Flashing(trophy, 1);
             cs.newBest = B.Text("newBestText", canvasGo, "NEW BEST!", 0, 320);
-            flashing(cs.newBest, 0);
+            B.Flashing(cs.newBest, 0);
             cs.newBest.SetActive(false);
             BestScoreManager best = bestCont.AddComponent<BestScoreManager>();
             best.bestText_go = bestText;
@@ -363,7 +363,7 @@ public static class TitleScene
             sub.panel_under_lrg = B.Image("hoopSubPanelUnderLarge", go);
             sub.header = B.Text("hoopSubHeader", go, "UNLOCK HOOP", 0, 450);
             sub.hoopImg = B.Image("hoopSubHoop", go, 0, 200);
-            flashing(sub.hoopImg, 1);
+            B.Flashing(sub.hoopImg, 1);
             sub.desc = B.Text("hoopSubPrice", go, "0", 0, 0);
             sub.notEnough = B.Text("notEnoughText", go, "NOT ENOUGH STARS", 0, -100);
             sub.graph = B.UI("hoopSubGraph", go, 0, -50);
@@ -387,7 +387,7 @@ public static class TitleScene
             B.Image("ballImage", go);
             B.Button("infoBu", go, null, 110, -110);
             GameObject isNew = B.Text("ballNewText", go, "NEW", 0, 130);
-            flashing(isNew, 0);
+            B.Flashing(isNew, 0);
             isNew.SetActive(false);
             go.AddComponent<shopBall>();
             return go;
@@ -403,9 +403,9 @@ public static class TitleScene
             B.Text("hoopPrice", go, "0", 20, -200);
             GameObject img = B.Image("hoopImage", go);
             img.AddComponent<Button>();
-            flashing(img, 1);
+            B.Flashing(img, 1);
             GameObject isNew = B.Text("hoopNewText", go, "NEW", 0, 200);
-            flashing(isNew, 0);
+            B.Flashing(isNew, 0);
             isNew.SetActive(false);
             ShopHoop cell = go.AddComponent<ShopHoop>();
             cell.bgColor = new Color(1, 1, 1, 0);
@@ -421,14 +421,6 @@ public static class TitleScene
                 b.GetComponent<Button>().interactable = false;
             }
             return buttons;
-        }
-
-        void flashing(GameObject go, int source)
-        {
-            ColorFlashing cf = go.AddComponent<ColorFlashing>();
-            cf.sourceInt = source;
-            cf.origColor = Color.white;
-            cf.gradient = new Gradient();
         }
 
         // CanvasScript's holders are private inspector fields.

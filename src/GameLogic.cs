@@ -137,8 +137,9 @@ public class GameLogic : MonoBehaviour
         int shown = 0;
         for (int i = 0; i < hoops.Length; i++)
         {
-            hoops[i].gameObject.SetActive(hoops[i].side == hoopSide);
-            if (hoops[i].side == hoopSide)
+            bool show = hoops[i].side == hoopSide;
+            hoops[i].gameObject.SetActive(show);
+            if (show)
             {
                 shown++;
             }
@@ -180,8 +181,7 @@ public class GameLogic : MonoBehaviour
         {
             Ball extra = lost[0];
             lost.RemoveAt(0);
-            extra.ExtraBall();
-            extra.SetAlpha(1f);
+            bringBack(extra);
             waiting.Add(extra);
             extra.MoveToRest(waiting.Count - 1, "");
             alert_sc.SetText("EXTRA BALL");
@@ -205,8 +205,7 @@ public class GameLogic : MonoBehaviour
         int b = Manager.instance.currentBalls;
         if (!perfect)
         {
-            perfectCount = 0;
-            stopFire(ball);
+            endStreak(ball);
             return;
         }
         perfectCount++;
@@ -235,8 +234,10 @@ public class GameLogic : MonoBehaviour
         }
     }
 
-    void stopFire(Ball ball)
+    // The perfect streak is over and the fire, if lit, goes out.
+    void endStreak(Ball ball)
     {
+        perfectCount = 0;
         if (Manager.instance.onFire)
         {
             Manager.instance.onFire = false;
@@ -267,8 +268,7 @@ public class GameLogic : MonoBehaviour
         }
         else
         {
-            perfectCount = 0;
-            stopFire(current);
+            endStreak(current);
             if (wall)
             {
                 current.MissedWall();
@@ -287,6 +287,13 @@ public class GameLogic : MonoBehaviour
         }
         btScript.startAgain();
         btScript.ShowDots();
+    }
+
+    // A lost ball back in play: in the tube and visible again.
+    void bringBack(Ball ball)
+    {
+        ball.ExtraBall();
+        ball.SetAlpha(1f);
     }
 
     public void ShowMarker(float y, Sprite sprite, Vector3 euler)
@@ -347,8 +354,7 @@ public class GameLogic : MonoBehaviour
         lost.Clear();
         for (int i = 0; i < waiting.Count; i++)
         {
-            waiting[i].ExtraBall();
-            waiting[i].SetAlpha(1f);
+            bringBack(waiting[i]);
         }
         loadNextBall("RESET");
         btScript.startAgain();

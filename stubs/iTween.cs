@@ -5,7 +5,7 @@ using System.Collections.Generic;
 using UnityEngine;
 
 public class iTween : MonoBehaviour {
-	public enum EaseType { easeInQuad, easeOutQuad, easeInOutQuad, easeInCubic, easeOutCubic, easeInOutCubic, easeInSine, easeOutSine, easeInOutSine, easeInExpo, easeOutExpo, easeInOutExpo, linear, spring, easeOutBounce, easeOutBack, punch }
+	public enum EaseType { linear, easeOutExpo }
 	public enum LoopType { none, loop, pingPong }
 	enum Kind { Move, Scale, Value }
 
@@ -120,16 +120,7 @@ public class iTween : MonoBehaviour {
 		}
 	}
 
-	// linear, the quadratic eases and easeOutExpo; the others run linear.
-	float Ease(float f) {
-		switch (ease) {
-			case EaseType.easeInQuad: return f * f;
-			case EaseType.easeOutQuad: return 1 - (1 - f) * (1 - f);
-			case EaseType.easeInOutQuad: return f < 0.5f ? 2 * f * f : 1 - 2 * (1 - f) * (1 - f);
-			case EaseType.easeOutExpo: return 1 - (float)Math.Pow(2, -10 * f);
-			default: return f;
-		}
-	}
+	float Ease(float f) => ease == EaseType.easeOutExpo ? 1 - (float)Math.Pow(2, -10 * f) : f;
 
 	object Get(string key) => args.TryGetValue(key, out var v) ? v : null;
 	float Float(string key, float fallback) => Get(key) is object v ? Convert.ToSingle(v) : fallback;

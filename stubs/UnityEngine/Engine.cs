@@ -379,8 +379,10 @@ namespace UnityEngine {
 			if (t.IsPrimitive || t.IsEnum || t == typeof(string) || typeof(Object).IsAssignableFrom(t)) return true;
 			if (t.IsArray) return t.GetArrayRank() == 1 && Element(t.GetElementType());
 			if (t.IsGenericType) return IsList(t) && Element(t.GetGenericArguments()[0]);
-			return t.Assembly == typeof(World).Assembly && (IsStandIn(t) || Marked(t)) && !typeof(Delegate).IsAssignableFrom(t);
+			return ByValue(t);
 		}
+		// Stand-in and [Serializable] classes of this assembly, copied field by field.
+		static bool ByValue(Type t) => t.Assembly == typeof(World).Assembly && (IsStandIn(t) || Marked(t)) && !typeof(Delegate).IsAssignableFrom(t);
 		static bool Element(Type e) => !e.IsArray && !IsList(e) && Serializable(e);
 		static bool IsList(Type t) => t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>);
 
@@ -402,7 +404,7 @@ namespace UnityEngine {
 				foreach (var e in (IList)v) r.Add(CopyValue(e, map));
 				return r;
 			}
-			if (t.IsClass && t.Assembly == typeof(World).Assembly && (IsStandIn(t) || Marked(t)) && !typeof(Delegate).IsAssignableFrom(t)) {
+			if (t.IsClass && ByValue(t)) {
 				object r = Activator.CreateInstance(t, true);
 				for (var ty = t; ty != typeof(object); ty = ty.BaseType)
 					foreach (var f in ty.GetFields(Fields)) if (Copied(f, IsStandIn(t))) f.SetValue(r, CopyValue(f.GetValue(v), map));
