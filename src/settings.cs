@@ -8,12 +8,14 @@ public class settings : SlideOverlay {
 	public event Action OnNoInternetFailure;
 
 	/// <summary>
-	/// Restore purchases needs the store, so without a connection the title shows its
+	/// Restore purchases asks the store, so without a connection the title shows its
 	/// no-internet popup instead.
 	/// </summary>
 	public void RestoreTap() {
 		AudioManager.instance.Play ("click");
-		if (!InternetChecker.Status () && OnNoInternetFailure != null) {
+		if (InternetChecker.Status ()) {
+			PublishingService.Instance.RestorePurchases ();
+		} else if (OnNoInternetFailure != null) {
 			OnNoInternetFailure ();
 		}
 	}

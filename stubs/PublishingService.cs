@@ -38,6 +38,9 @@ public class PublishingService {
 		OnPurchaseFailed?.Invoke(new InAppPurchasableItem { id = id });
 	}
 
+	// Nothing was bought, so nothing comes back.
+	public void RestorePurchases() => Console.WriteLine("[billing] restore");
+
 	/// <summary>For tests: the store confirms a purchase or restore.</summary>
 	public void ConfirmPurchaseForTest(string id, bool restored) =>
 		OnPurchaseOrRestoreSucceeded?.Invoke(new InAppPurchasableItem { id = id }, restored);

@@ -129,10 +129,17 @@ public class TitleTests : System.IDisposable
     }
 
     [Fact]
-    public void RestoreOfflineSwapsSettingsForTheNoInternetPopupAndBack()
+    public void RestoreAsksTheStoreOnlineAndOfflineSwapsSettingsForTheNoInternetPopupAndBack()
     {
         World.Start();
-        World.Act("click settingsBu", "wait 0.6", "offline", "click restoreBu", "wait 0.9");
+        // The store finds nothing to restore until it reports the no-ads item (asked for unpaid) restored.
+        World.Act("online", "click noAdsBu", "click settingsBu", "wait 0.6", "click restoreBu");
+        Assert.Contains("[billing] restore", World.Output);
+        Assert.True(World.Find("noAdsBu").activeSelf);
+        PublishingService.Instance.ConfirmPurchaseForTest(Title.NoAdsProduct(), true);
+        Assert.False(World.Find("noAdsBu").activeSelf);
+
+        World.Act("offline", "click restoreBu", "wait 0.9");
         Assert.Equal(TitleScene.OFF, Title.X("settingsOverlay"), 2);
         Assert.Equal(0f, Title.X("noInternetOverlay"), 2);
         Assert.Equal("no_internet_settings", Manager.instance.currentScene);

@@ -63,7 +63,6 @@ namespace UnityEngine {
 		Vector3[] points = new Vector3[2];
 		public Color startColor { get; set; } = Color.white;
 		public Color endColor { get; set; } = Color.white;
-		public int positionCount { get => points.Length; set => Array.Resize(ref points, value); }
 		public void SetPosition(int index, Vector3 position) => points[index] = position;
 		public Vector3 GetPosition(int index) => points[index];
 	}

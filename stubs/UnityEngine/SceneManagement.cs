@@ -1,7 +1,6 @@
 // Stand-in for the Unity engine (UnityEngine.SceneManagement): scenes are builders registered with Engine.RegisterScene, loaded at once.
 namespace UnityEngine {
 	public class AsyncOperation {
-		public bool isDone => true;
 		public float progress => 1;
 	}
 }

@@ -26,11 +26,9 @@ namespace UnityEngine {
 			set => leuler = Wrap(parentT is null ? value : value - parentT.eulerAngles);
 		}
 		public Quaternion rotation { get => Quaternion.Euler(eulerAngles); set => eulerAngles = value.eulerAngles; }
-		public Quaternion localRotation { get => Quaternion.Euler(leuler); set => leuler = value.eulerAngles; }
 
 		public Transform parent { get => parentT; set => SetParent(value, true); }
 		public Transform root { get { var t = this; while (t.parentT != null) t = t.parentT; return t; } }
-		public int childCount => children.Count;
 		public Transform GetChild(int index) => children[index];
 		public IEnumerator GetEnumerator() => children.ToList().GetEnumerator();
 
