@@ -1,9 +1,7 @@
 using System;
 using System.Globalization;
-using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
-using UnityEngine.UI;
 
 /// <summary>
 /// The console host: does Unity's part for the game's scripts. It builds the scenes, sets the
@@ -47,7 +45,7 @@ public static class Program
         switch (w[0])
         {
             case "click":
-                if (!(w.Length > 2 ? ClickNth(w[1], int.Parse(w[2], CultureInfo.InvariantCulture)) : Engine.Click(w[1])))
+                if (!Engine.Click(w[1], w.Length > 2 ? int.Parse(w[2], CultureInfo.InvariantCulture) : 1))
                 {
                     Console.WriteLine("(" + w[1] + " is not clickable now)");
                 }
@@ -81,25 +79,6 @@ public static class Program
                 return;
         }
         Engine.Step();
-    }
-
-    // The n-th (from 1) active button of that name, for the cells a script copies from one prefab.
-    static bool ClickNth(string name, int n)
-    {
-        Button b = UnityEngine.Object.FindObjectsOfType<Button>().Where(x => x.name == name).ElementAtOrDefault(n - 1);
-        if (b == null || !b.enabled || !b.interactable)
-        {
-            return false;
-        }
-        try
-        {
-            b.onClick.Invoke();
-        }
-        catch (Exception e)
-        {
-            Console.WriteLine(e.GetType().Name + ": " + e.Message + Environment.NewLine + e.StackTrace);
-        }
-        return true;
     }
 
     // An active object of that name first, as a player would see it.

@@ -9,12 +9,12 @@ public class SlideOverlay : MonoBehaviour {
 
 	public GameObject[] buttons;
 
-	public virtual void Open() {
+	public void Open() {
 		Slide (1, 0.3f);
 		setButtons (true);
 	}
 
-	public virtual void Close() {
+	public void Close() {
 		Slide (-1, 0.3f);
 		setButtons (false);
 	}

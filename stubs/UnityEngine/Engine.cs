@@ -29,9 +29,9 @@ namespace UnityEngine {
 			for (int n = (int)Math.Ceiling(seconds * 60 - 1e-3); n > 0; n--) Step();
 		}
 
-		/// <summary>Taps the Button of the active object of that name; false when it is missing or not interactable.</summary>
-		public static bool Click(string name) {
-			Button b = World.Live().Where(g => g.name == name && g.activeInHierarchy).Select(g => g.GetComponent<Button>()).FirstOrDefault(x => x != null);
+		/// <summary>Taps the Button of the n-th (from 1) active object of that name, for the cells a script copies from one prefab; false when it is missing or not interactable.</summary>
+		public static bool Click(string name, int n = 1) {
+			Button b = World.Live().Where(g => g.name == name && g.activeInHierarchy).Select(g => g.GetComponent<Button>()).Where(x => x != null).ElementAtOrDefault(n - 1);
 			if (b == null || !b.enabled || !b.interactable) return false;
 			try { b.onClick.Invoke(); } catch (Exception e) { World.LogException(e); }
 			return true;
