@@ -108,6 +108,7 @@ public class Alert : MonoBehaviour {
     void StopScale()
     {
         iTween.Stop(this.gameObject);
+        transform.localScale = new Vector3 (1f, 1f, 1f);
         alertText.CrossFadeAlpha(0, hTime, false);
     }
 
@@ -140,8 +141,10 @@ public class Alert : MonoBehaviour {
 
 
     public void Reset(){
-        // Cancelling Loop stops further blinks; an already scheduled FadeOut can still fire once.
-        CancelInvoke("Loop");
+        // Cancels every pending blink, fade, pulse and delayed show, and ends a running pulse.
+        CancelInvoke();
+        StopAllCoroutines();
+        StopScale();
         alertText.CrossFadeAlpha(0, 0.2f, false);
         fadeToA = 1;
         loopCounter = 0;

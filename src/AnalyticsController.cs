@@ -186,9 +186,9 @@ public class AnalyticsController : MonoBehaviour
 
         if (typeIs == "Rewarded")
         {
-            // A revive carries the elapsed time of the failed run; mMissionPlayTime already holds
-            // that duration after CalculateMissionPlayTime ran.
-            mPreRevivePlayTime = mMissionPlayTime;
+            // A revive adds the elapsed time of the failed run to what earlier revives carried;
+            // mMissionPlayTime already holds that duration after CalculateMissionPlayTime ran.
+            mPreRevivePlayTime += mMissionPlayTime;
         }
         else {
             mPreRevivePlayTime = 0.0f;

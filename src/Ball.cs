@@ -287,7 +287,7 @@ public class Ball : MonoBehaviour
 			hasHitWall = true;
 			float ratio = (float)Screen.width / (float)Screen.height;
 			gLogic.ShowMarker(transform.position.y -0.2f, spriteRenderer.sprite, transform.eulerAngles);
-			audioManager.Play("bounce");
+			if(!isTrajectoryBall) { audioManager.Play("bounce"); }
 			gameObject.layer = LayerMask.NameToLayer("ball");
 
 			Vector3 sv = Camera.main.WorldToScreenPoint(transform.position);
@@ -405,6 +405,7 @@ public class Ball : MonoBehaviour
 	{
 		hasHitWall = false;
 		dead = false;
+		hasShot = true;
 		spriteRenderer.sortingOrder = 2;
 		float ratio = (float)Screen.width / (float)Screen.height;
 

@@ -41,5 +41,6 @@ public class ButtonEffects : MonoBehaviour {
 	/// </summary>
 	public void StopAnimateGlint(){
 		glintActive = false;
+		CancelInvoke ("AnimateGlint");
 	}
 }

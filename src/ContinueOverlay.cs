@@ -89,8 +89,8 @@ public class ContinueOverlay : MonoBehaviour
         // float steps of 0.01 adding up.
         for(float f = 0f; f <= 1f; f += 0.01f)
         {
-            // Holds the countdown while the overlay is closed, the app is paused or an ad is
-            // showing. It checks once a second.
+            // Holds the countdown while the app is paused or an ad is showing. It checks once a
+            // second.
             while (isPaused || Manager.instance.isAppPaused || PublishingService.Instance.IsAdVisible() )
             {
                 yield return new WaitForSeconds (1f);
@@ -162,6 +162,9 @@ public class ContinueOverlay : MonoBehaviour
 
     public void Close()
     {
+        // A closed popup's countdown ends here; Open starts a new one.
+        CancelInvoke("StartAnimation");
+        StopAllCoroutines();
         isPaused = true;
 
         iTween.MoveBy(gameObject, iTween.Hash(
@@ -200,7 +203,7 @@ public class ContinueOverlay : MonoBehaviour
           }
         else
           {
-              // With no video ready, isPaused holds the countdown and the game logic takes over.
+              // With no video ready, Close ends the countdown and the game logic takes over.
               Close ();
               isPaused = true;
               gameLogic_sc.onContinueNoInternet();

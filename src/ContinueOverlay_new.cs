@@ -127,8 +127,7 @@ public class ContinueOverlay_new : MonoBehaviour
         for(float f = 0f; f <= 1f; f += 0.01f)
         {
             
-            // Holds while the overlay is closed, the app is paused or an ad is visible, checking
-            // once a second.
+            // Holds while the app is paused or an ad is visible, checking once a second.
             while (isPaused || Manager.instance.isAppPaused || PublishingService.Instance.IsAdVisible() )
             {
                 yield return new WaitForSeconds (1f);
@@ -223,6 +222,9 @@ public class ContinueOverlay_new : MonoBehaviour
 
     public void Close()
     {
+        // A closed popup's countdown and No Thanks timer end here; Open starts new ones.
+        CancelInvoke("StartAnimation");
+        StopAllCoroutines();
         // Stops the loops before resetting scale, so the next Open starts from 1.
         iTween.Stop (ball);
         iTween.Stop (revive);
@@ -282,7 +284,7 @@ public class ContinueOverlay_new : MonoBehaviour
         else
         {
             Close ();
-            // The countdown stays held, so its end actions never run on this path.
+            // Close ends the countdown, so its end actions never run on this path.
             isPaused = true;
             gameLogic_sc.onContinueNoInternet();
         }

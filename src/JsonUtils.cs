@@ -24,8 +24,8 @@ public static class JsonUtils
             while (true)
             {
                 output.Append("\"");
-                // Keys and values are written without escaping quotes or backslashes.
-                output.Append(isDataDictionary.Current.Key);
+                // Quotes and backslashes in keys and values are escaped.
+                output.Append(isDataDictionary.Current.Key.Replace("\\", "\\\\").Replace("\"", "\\\""));
                 output.Append("\": ");
                 // Only exact Dictionary<string, object> values nest; other dictionary types and
                 // lists fall to the quoted branch.
@@ -38,7 +38,7 @@ public static class JsonUtils
                     // Every other value is quoted via its string form, so numbers and booleans
                     // become strings and null becomes "".
                     output.Append("\"");
-                    output.Append(isDataDictionary.Current.Value);
+                    output.Append(Convert.ToString(isDataDictionary.Current.Value).Replace("\\", "\\\\").Replace("\"", "\\\""));
                     output.Append("\"");
                 }
 

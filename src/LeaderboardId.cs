@@ -1,4 +1,5 @@
 using System;
+using UnityEngine;
 
 public struct LeaderboardId
 {
@@ -21,11 +22,11 @@ public struct LeaderboardId
 	}
 
 	/// <summary>
-	/// Always returns the Android id; the iOS id is stored but never read here.
+	/// The iOS id on iOS, the Android id elsewhere.
 	/// </summary>
 	public String GetId()
 	{
-		return mAndroidId;
+		return Application.platform == RuntimePlatform.IPhonePlayer ? mIosId : mAndroidId;
 	}
 
 	private String mIosId;

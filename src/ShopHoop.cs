@@ -172,8 +172,8 @@ public class ShopHoop : MonoBehaviour {
         }
 
         hoopImg.sprite = hoopSp;
-        // Setup ends hidden and inactive; Show is what reveals the cell. The pending kill from
-        // Hide(0) fires 0.2 s later, so a Show within that time is undone by it.
+        // Setup ends hidden and inactive; Show is what reveals the cell and cancels the pending
+        // kill from Hide(0).
         Hide(0);
         kill();
     }
@@ -197,6 +197,7 @@ public class ShopHoop : MonoBehaviour {
 
     public void Show(float fadeTime)
     {
+        CancelInvoke("kill");
         unkill();
         hoopBgBu_img.CrossFadeAlpha(0, 0, false);
         hoopImg.CrossFadeAlpha(0, 0, false);

@@ -145,13 +145,14 @@ public class shopBall : MonoBehaviour
         ballImg.CrossFadeAlpha(0, fadeTime, false);
 
         ballBu_sc.Hide(fadeTime);
-        // Deactivating after the fade keeps the faded cell from taking raycasts; Show reactivates
-        // it first.
+        // Deactivating after the fade keeps the faded cell from taking raycasts; Show cancels a
+        // pending kill and reactivates it first.
         Invoke("kill", fadeTime);
     }
 
     public void Show(float fadeTime)
     {
+        CancelInvoke("kill");
         unkill();
         // Zero-duration fades snap to transparent so the fade in always starts from 0, even if a
         // previous fade was mid-way.

@@ -35,8 +35,8 @@ public class toggle_switch_gdpr : MonoBehaviour
 		scaleFactor = face.GetComponentInParent<Canvas>().scaleFactor;
 
 		// check toggle type
+		allAds = PlayerPrefs.GetInt("allAds", 1) == 1;
 		if (allAds) {
-			// allAds is assigned only at its declaration, so Start always shows the on state.
 			faceTxt_txt.text = "YES";
 			buOn = true;
 			targetColor = onColor;
@@ -59,7 +59,7 @@ public class toggle_switch_gdpr : MonoBehaviour
 		float duration = .1f;
 		if (buOn) {
 			// The click is reported before the slide, named for the action taken: TurnOff while
-			// the switch is on. No PlayerPrefs value is written here.
+			// the switch is on.
 			UiEventDispatcher.NotifyButtonClick(new ClickInfo
 			{
 				UIAction = "Click",
@@ -74,6 +74,7 @@ public class toggle_switch_gdpr : MonoBehaviour
 			targetColor = offColor;
 			AudioManager.instance.Play("slide");
 			faceTxt_txt.text = "NO";
+			PlayerPrefs.SetInt("allAds", 0);
 		} else {
 			UiEventDispatcher.NotifyButtonClick(new ClickInfo
 			{
@@ -87,6 +88,7 @@ public class toggle_switch_gdpr : MonoBehaviour
 
 			AudioManager.instance.Play("slide");
 			faceTxt_txt.text = "YES";
+			PlayerPrefs.SetInt("allAds", 1);
 		}
 
 		// The face colour updates only after the 0.1 second move completes.

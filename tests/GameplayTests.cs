@@ -248,6 +248,8 @@ public class GameplayTests : System.IDisposable
         Assert.Equal("EXTRA BALL", World.Text("alert"));
         Assert.Equal(1, Alpha("ball1"));
         Assert.True(At("ball1").y < 100);
+        World.Act("wait 2");
+        Assert.Equal(Vector3.one, World.Find("alert").transform.localScale);
     }
 
     [Fact]

@@ -27,10 +27,12 @@ public class LibraryTests
     }
 
     [Fact]
-    public void LeaderboardIdGivesTheAndroidId()
+    public void LeaderboardIdGivesThePlatformsId()
     {
         Assert.Equal("board", LeaderboardId.NewCommonId("board").GetId());
         Assert.Equal("android", LeaderboardId.NewPerPlatformId("ios", "android").GetId());
+        Engine.SetDevice(1125, 2436, new Rect(0, 117, 1125, 2202), RuntimePlatform.IPhonePlayer);
+        Assert.Equal("ios", LeaderboardId.NewPerPlatformId("ios", "android").GetId());
     }
 
     [Fact]

@@ -123,7 +123,7 @@ public class RoundEndTests : IDisposable
     }
 
     [Fact]
-    public void WithoutAVideoTheNoInternetPopupHoldsTheCountdownAndItsOkEndsTheRound()
+    public void WithoutAVideoTheNoInternetPopupStopsTheCountdownAndItsOkEndsTheRound()
     {
         GameplayTests.Play();
         PublishingService.Instance.RewardedVideoAvailable = false;
@@ -143,6 +143,20 @@ public class RoundEndTests : IDisposable
         Assert.Contains("[sound] click", printed);
         Assert.Contains("[scene] load title", printed);
         Assert.DoesNotContain("rvWatched", printed);
+    }
+
+    [Fact]
+    public void AContinuePopupOpenedAgainAfterClosingRunsOneCountdown()
+    {
+        GameplayTests.Play();
+        PublishingService.Instance.RewardedVideoAvailable = false;
+        LoseAll();
+        World.Act("wait 0.5", "click continueBu", "wait 1");
+        int mark = World.Output.Length;
+        World.Get<ContinueOverlay_new>("continuePopup").Open();
+        World.Act("wait 6");
+
+        Assert.Single(System.Text.RegularExpressions.Regex.Matches(World.Since(mark), @"\[scene\] load title"));
     }
 
     [Fact]

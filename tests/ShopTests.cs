@@ -58,6 +58,23 @@ public class ShopTests : System.IDisposable
     }
 
     [Fact]
+    public void ACellShownAgainWhileFadingOutStaysShown()
+    {
+        World.Start();
+        World.Act("click shopBu", "wait 0.6");
+        shopBall ball = Cells("ballsList")[0].GetComponent<shopBall>();
+        ShopHoop hoop = Cells("hoopsList")[0].GetComponent<ShopHoop>();
+        ball.Hide(0.2f);
+        hoop.Hide(0.2f);
+        ball.Show(0.2f);
+        hoop.Show(0.2f);
+        World.Act("wait 0.5");
+
+        Assert.True(ball.gameObject.activeSelf);
+        Assert.True(hoop.gameObject.activeSelf);
+    }
+
+    [Fact]
     public void BallsEquipWhenUnlockedAndShowTheirProgressWhenLocked()
     {
         World.Start();

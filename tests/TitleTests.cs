@@ -107,6 +107,14 @@ public class TitleTests : System.IDisposable
         World.Act("click gdprCloseBu", "wait 0.7");
         Assert.Equal(TitleScene.OFF, Title.X("gdprOverlay"), 2);
         Assert.Equal(0f, Title.X("settingsOverlay"), 2);
+
+        // The choice outlives the title scene, which a round reloads.
+        float offX = Title.X("gdprToggleFace");
+        World.Act("click settingsCloseBu", "wait 0.6", "click playBu", "wait 1");
+        World.Get<GameLogic>("GameLogic").NoThanksTap();
+        World.Act("wait 1", "click settingsBu", "wait 0.6", "click privacyBu", "wait 0.7");
+        Assert.Equal("NO", World.Text("gdprToggleText"));
+        Assert.Equal(offX, Title.X("gdprToggleFace"), 2);
     }
 
     [Fact]
@@ -223,6 +231,21 @@ public class TitleTests : System.IDisposable
         Assert.Equal(TitleScene.OFF, Title.X("levelsOverlay"), 2);
         World.Act("wait 0.6");
         Assert.Equal("title", Manager.instance.currentScene);
+    }
+
+    [Fact]
+    public void TheLevelsGlintStoppedBetweenSweepsStaysStill()
+    {
+        World.Start();
+        ButtonEffects effects = World.Get<ButtonEffects>("levelsBuUnder");
+        while (!effects.IsInvoking("AnimateGlint"))
+        {
+            World.Act("wait 0.1");
+        }
+        effects.StopAnimateGlint();
+        World.Act("wait 2");
+
+        Assert.Equal(effects.startX, Title.X("levelsGlint"), 2);
     }
 
     [Fact]
