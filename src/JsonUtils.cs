@@ -25,7 +25,7 @@ public static class JsonUtils
             {
                 output.Append("\"");
                 // Quotes and backslashes in keys and values are escaped.
-                output.Append(isDataDictionary.Current.Key.Replace("\\", "\\\\").Replace("\"", "\\\""));
+                output.Append(Escape(isDataDictionary.Current.Key));
                 output.Append("\": ");
                 // Only exact Dictionary<string, object> values nest; other dictionary types and
                 // lists fall to the quoted branch.
@@ -38,7 +38,7 @@ public static class JsonUtils
                     // Every other value is quoted via its string form, so numbers and booleans
                     // become strings and null becomes "".
                     output.Append("\"");
-                    output.Append(Convert.ToString(isDataDictionary.Current.Value).Replace("\\", "\\\\").Replace("\"", "\\\""));
+                    output.Append(Escape(Convert.ToString(isDataDictionary.Current.Value)));
                     output.Append("\"");
                 }
 
@@ -56,5 +56,10 @@ public static class JsonUtils
         output.Append(" }");
 
         return output.ToString();
+    }
+
+    static string Escape(string text)
+    {
+        return text.Replace("\\", "\\\\").Replace("\"", "\\\"");
     }
 }

@@ -238,10 +238,11 @@ public class TitleTests : System.IDisposable
     {
         World.Start();
         ButtonEffects effects = World.Get<ButtonEffects>("levelsBuUnder");
-        while (!effects.IsInvoking("AnimateGlint"))
+        for (int i = 0; i < 30 && !effects.IsInvoking("AnimateGlint"); i++)
         {
             World.Act("wait 0.1");
         }
+        Assert.True(effects.IsInvoking("AnimateGlint"));
         effects.StopAnimateGlint();
         World.Act("wait 2");
 
