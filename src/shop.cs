@@ -116,16 +116,14 @@ public class shop : MonoBehaviour {
 	private void Start() {
 		// Screen.height is used as the slide distance; the panel starts one screen below and Open
 		// moves it up by the same amount.
-		var fullWidth = Screen.height;
+		var fullHeight = Screen.height;
 		// diff is half the height outside the safe area, pushing header, buttons and both lists
 		// down so they clear a top cutout; testSafeDiff forces 117 to preview that offset.
 		var diff = (Screen.height - Screen.safeArea.height)/2;
 		if(Manager.instance.testSafeDiff){
 			diff = 117;
 		}
-		var originalPosTemp = thisRect.localPosition;
-		var newPosTemp = new Vector3(originalPosTemp.x, originalPosTemp.y - fullWidth, originalPosTemp.z);
-		thisRect.transform.position = new Vector3(thisRect.transform.position.x, thisRect.transform.position.y - fullWidth, thisRect.transform.position.z);
+		thisRect.transform.position = new Vector3(thisRect.transform.position.x, thisRect.transform.position.y - fullHeight, thisRect.transform.position.z);
 
 		for(int i=0;i<objsToMove.Length;i++){
 			objsToMove[i].transform.position = new Vector3(objsToMove[i].transform.position.x, objsToMove[i].transform.position.y - (diff), objsToMove[i].transform.position.z);
@@ -188,9 +186,9 @@ public class shop : MonoBehaviour {
 		// Builds an 18-slot grid of 6 rows by 3 columns; slot index balIter runs 0..17 and indexes
 		// ballsUnlockedArray, infos and the Manager tables, so each must hold at least 18 entries.
 		for (int i = 0; i < 6; i++) {
-			for (int thee = 0; thee < 3; thee++) {
+			for (int column = 0; column < 3; column++) {
 				
-				assignPos.x = horPos[thee];
+				assignPos.x = horPos[column];
 				GameObject ballTemp = Instantiate(ballPrefab, assignPos, transform.rotation);
 				ballTemp.transform.SetParent(transform,false);
 				ballTemp.transform.position = assignPos;
@@ -204,12 +202,12 @@ public class shop : MonoBehaviour {
 				// SetParent(transform,false).
 				ballTemp.transform.parent = ballsCont.transform;
 
-				bool cr = false;
+				bool isNew = false;
 
-				// Slots 15..17 get the extra flag cr, matching the wider gap opened before the
+				// Slots 15..17 are marked new, matching the wider gap opened before the
 				// last row below.
 				if(balIter>14){
-					cr = true;
+					isNew = true;
 				}
 
 
@@ -220,7 +218,7 @@ public class shop : MonoBehaviour {
 
 				Sprite[] temps = ballSheets[tempInd];
 				Sprite temps_info = (ballSheets[tempInd])[Manager.instance.ballSets[balIter,0]];
-				sb.Setup(balIter,tempInd,ballsUnlockedArray[balIter],temps_info,infos[balIter],temps,cr);
+				sb.Setup(balIter,tempInd,ballsUnlockedArray[balIter],temps_info,infos[balIter],temps,isNew);
 				balIter++;
 			}
 			// After the fifth row balIter is 15, so the last row drops an extra 200 units; e.g.
@@ -246,12 +244,12 @@ public class shop : MonoBehaviour {
 
 		// Builds 8 hoop slots in 4 rows of 2, alternating hoopPrefab (left, x -450) and
 		// hoopPrefab_r (right, x 450); the last two offsets in hoopSpacingHoriz are never read
-		// because thee only reaches 1.
+		// because column only reaches 1.
 		for (int i = 0; i < 4; i++) {
-			for (int thee = 0; thee < 2; thee++) {
+			for (int column = 0; column < 2; column++) {
 
-				assignPosHoop.x = hoopSpacingHoriz [thee];
-				GameObject hoopTemp = Instantiate( hoopPrefabs[thee], assignPosHoop, transform.rotation);
+				assignPosHoop.x = hoopSpacingHoriz [column];
+				GameObject hoopTemp = Instantiate( hoopPrefabs[column], assignPosHoop, transform.rotation);
 				hoopTemp.transform.SetParent(transform,false);
 				hoopTemp.GetComponent<RectTransform>().localPosition = assignPosHoop;
 
@@ -261,18 +259,18 @@ public class shop : MonoBehaviour {
 				ShopHoop sb = hoopTemp.GetComponent<ShopHoop>();
 				hoopsList_sc.Add(sb);
 
-				bool cr = false;
+				bool isNew = false;
 
-				// Hoop slots 6 and 7 get cr, and after the third row (hoopIter 6) the last row
+				// Hoop slots 6 and 7 are marked new, and after the third row (hoopIter 6) the last row
 				// drops 50 units further: y -800, -1350, -1900, then -2500 with diff 0.
 				if (hoopIter > 5) {
-					cr = true;
+					isNew = true;
 				}
 
 				// hoopSprites and hoopsUnlockedArray must have at least 8 entries, one per slot in
 				// creation order.
 				Sprite temps_hoop = hoopSprites[hoopIter];
-				sb.Setup(hoopIter,hoopsUnlockedArray[hoopIter],temps_hoop,cr);
+				sb.Setup(hoopIter,hoopsUnlockedArray[hoopIter],temps_hoop,isNew);
 
 				hoopIter++;
 			}
@@ -604,15 +602,14 @@ public class shop : MonoBehaviour {
 	public void BuyHoop(int hoopId) {
 		
 		Debug.Log("PrinomexLogEvetn - Shop:buyHoop:"+hoopId);
-		int stars;
-		stars = PlayerPrefs.GetInt ("stars");
+		int stars = PlayerPrefs.GetInt ("stars");
 		stars -= Manager.instance.hoopPrices[hoopId];
 
 		// Reads the saved array rather than hoopsUnlockedArray, which is only loaded once in Start
 		// and is not updated here.
-		bool[] ball1 = PlayerPrefsX.GetBoolArray ("hoopsUnlocked");
-		ball1 [hoopId] = true;
-		PlayerPrefsX.SetBoolArray ("hoopsUnlocked", ball1);
+		bool[] hoopsUnlocked = PlayerPrefsX.GetBoolArray ("hoopsUnlocked");
+		hoopsUnlocked [hoopId] = true;
+		PlayerPrefsX.SetBoolArray ("hoopsUnlocked", hoopsUnlocked);
 		PlayerPrefs.SetInt ("stars", stars);
 
 		UpdateStars();
