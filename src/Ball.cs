@@ -89,7 +89,7 @@ public class Ball : MonoBehaviour
 		if(!isTrajectoryBall) 
 		{
 			GameObject emitters = GameObject.Find("Emitters");
-			GameObject emitterClone = Instantiate(emitters_prefab, emitters.transform) as GameObject;
+			GameObject emitterClone = Instantiate(emitters_prefab, emitters.transform);
 			aManager = GameObject.Find("AudioManager");
 			audioManager = aManager.GetComponent<AudioManager>();
 			eManager = emitterClone;
@@ -285,7 +285,7 @@ public class Ball : MonoBehaviour
 				else if (Manager.instance.hapticConfig==3) {}
 			}
 			hasHitWall = true;
-			float ratio = (float)Screen.width / (float)Screen.height;
+			float ratio = (float)Screen.width / Screen.height;
 			gLogic.ShowMarker(transform.position.y -0.2f, spriteRenderer.sprite, transform.eulerAngles);
 			if(!isTrajectoryBall) { audioManager.Play("bounce"); }
 			gameObject.layer = LayerMask.NameToLayer("ball");
@@ -407,7 +407,7 @@ public class Ball : MonoBehaviour
 		dead = false;
 		hasShot = true;
 		spriteRenderer.sortingOrder = 2;
-		float ratio = (float)Screen.width / (float)Screen.height;
+		float ratio = (float)Screen.width / Screen.height;
 
 
 		rb.bodyType = RigidbodyType2D.Dynamic;

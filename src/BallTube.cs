@@ -88,7 +88,7 @@ public class BallTube : MonoBehaviour
 			RotateLeft();
 			// Angles are eulerAngles in 0 to 360, so on the left side the tube swings between 280
 			// and 340 degrees.
-			if (angle >= (float)leftDeg)
+			if (angle >= leftDeg)
 			{
 				goingLeft = false;
 				goingRight = true;
@@ -97,7 +97,7 @@ public class BallTube : MonoBehaviour
 		else if (goingRight == true)
 		{
 			RotateRight();
-			if (angle <= (float)rightDeg)
+			if (angle <= rightDeg)
 			{
 				goingLeft = true;
 				goingRight = false;

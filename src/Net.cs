@@ -72,7 +72,7 @@ public class Net : MonoBehaviour
                 else if (a == sizeA-1) { _uv = "side_r"; dotIs = side_dot_R; }
                 else { _uv = "mid"; dotIs = mid_dot; }
 
-                GameObject dot = Instantiate(dotIs, currentVec, transform.rotation) as GameObject;
+                GameObject dot = Instantiate(dotIs, currentVec, transform.rotation);
                 dot.transform.parent = transform;
                 // netId indexes layerNames, so it must be 0, 1 or 2 or this throws; NameToLayer
                 // returns -1 for a missing layer name.
@@ -275,7 +275,7 @@ public class Net : MonoBehaviour
     private void createLine(GameObject obj1, GameObject obj2)
     {
         //the rings joints are connected by line renderers which are like bungie cords
-        GameObject line = Instantiate(line_, transform.position, transform.rotation) as GameObject;
+        GameObject line = Instantiate(line_, transform.position, transform.rotation);
         line.transform.parent = transform;
         LineRenderer lineRe = line.GetComponent<LineRenderer>();
         // Creates a new material on every call, so each line has its own material instance.
