@@ -291,8 +291,7 @@ public class Ball : MonoBehaviour
 			gameObject.layer = LayerMask.NameToLayer("ball");
 
 			Vector3 sv = Camera.main.WorldToScreenPoint(transform.position);
-			float newV = 0f;
-			newV = sv.y / Screen.height;
+			float newV = sv.y / Screen.height;
 			// Gravity depends on screen height at impact: at the bottom (newV 0) it is 1.5, at the
 			// top (newV 1) it is 0.6.
 			rb.gravityScale =  1.5f-(0.9f * newV); 

@@ -63,7 +63,6 @@ public class BallTube : MonoBehaviour
 			h = 117;
 		}
 		Vector3 bottomFrame = Camera.main.ScreenToViewportPoint(new Vector3(0, h, 0));
-		Vector3 topFrame = Camera.main.ScreenToViewportPoint(new Vector3(0, Screen.height, 0));
 		tubeLeft_v = Camera.main.ViewportToWorldPoint(new Vector3(-0.02f, 0.09f+bottomFrame.y, 10));
 		tubeRight_v = Camera.main.ViewportToWorldPoint(new Vector3(1f, 0.09f+bottomFrame.y, 10));
 		circle_v = Camera.main.ViewportToWorldPoint(new Vector3(-0.1f, 0.05f+bottomFrame.y, 10));

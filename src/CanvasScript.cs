@@ -350,8 +350,6 @@ public class CanvasScript : MonoBehaviour {
 	}
 
 	public void sceneStart(){
-		// The result is unused here; showNote_shop reads the count again when it runs.
-		int noteShownNumber = Manager.instance.GetNotes_shop ();
 		Invoke ("showNote_shop", 0f);
 		Manager.instance.currentScene = "title";
 		sceneChangerOverlay_img.CrossFadeAlpha (0f, 0f, false);

@@ -63,14 +63,12 @@ public class Net : MonoBehaviour
         {
             for (int b = 0; b < sizeB; b++)
             {
-                string _uv = "none";
-
                 // The b == 0 test comes first, so the top row always uses top_dot, even in the two
                 // outer columns.
-                if (b == 0) { _uv = "top"; dotIs = top_dot; }
-                else if (a == 0) { _uv = "side"; dotIs = side_dot; }
-                else if (a == sizeA-1) { _uv = "side_r"; dotIs = side_dot_R; }
-                else { _uv = "mid"; dotIs = mid_dot; }
+                if (b == 0) { dotIs = top_dot; }
+                else if (a == 0) { dotIs = side_dot; }
+                else if (a == sizeA-1) { dotIs = side_dot_R; }
+                else { dotIs = mid_dot; }
 
                 GameObject dot = Instantiate(dotIs, currentVec, transform.rotation);
                 dot.transform.parent = transform;

@@ -31,7 +31,6 @@ public class NetLine : MonoBehaviour
         // The line follows the rings every frame, so it stretches and moves with the physics.
         Vector2 p1 = targets[0].transform.position;
         Vector2 p2 = targets[1].transform.position;
-        Vector2 dir = p2 - p1;
         l.SetPosition(0, p1);
         l.SetPosition(1, p2);
     }

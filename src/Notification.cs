@@ -28,8 +28,7 @@ public class Notification : MonoBehaviour
     public void ShowNote()
     {
         // The badge shows whatever count the manager reports, including zero.
-        int num = Manager.instance.GetNotes_shop();
-        note_text.text = num.ToString ();
+        note_text.text = Manager.instance.GetNotes_shop().ToString ();
         // Both graphics fade over the same time so number and background appear together.
         note_text.CrossFadeAlpha (1f, fadeInTime, false);
         note_image.CrossFadeAlpha (1f, fadeInTime, false);

@@ -166,9 +166,6 @@ public class ShopSub_hoop : MonoBehaviour
         hImg.sprite = hoopSprite;
 
 
-
-        hoopId = id;
-
         // The description field shows the price rather than any descriptive text.
         descTxt.text = Manager.instance.hoopPrices[hoopId].ToString();
 

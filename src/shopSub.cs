@@ -53,7 +53,6 @@ public class shopSub : MonoBehaviour {
 		aManager = GameObject.Find ("AudioManager");
 		audioManager = aManager.GetComponent<AudioManager> ();
 
-		shop_sc = shop_go.GetComponent<shop>();
 		shop_sc = shop_go.GetComponent<shop> ();
 
 		barRect = bar.GetComponent<RectTransform> ();
@@ -247,12 +246,7 @@ public class shopSub : MonoBehaviour {
 		// Balls 7 and 12 show both counts raised by one. For example, 2/5 is shown as 3/6. The bar
 		// still uses the unmodified percent.
 		if (achId == 7 || achId == 12) {
-			int add = 1;
-			int add2 = 1;
-			int temp1 = achInts [0] + add;
-			int temp2 = achInts [1] + add2;
-
-			barText_txt.text =  temp1 + "/" + temp2;
+			barText_txt.text =  (achInts [0] + 1) + "/" + (achInts [1] + 1);
 
 		}
 

@@ -27,10 +27,6 @@ public class toggle_switch_gdpr : MonoBehaviour
     {
 		// get targetSpriteRenderer
 		targetSpriteRenderer = face.GetComponent<CanvasRenderer>();
-		var spriteColor = targetSpriteRenderer.GetColor();
-		
-		int playerPrefsGet = PlayerPrefs.GetInt("sfx");
-
 		// set curve correction value
 		scaleFactor = face.GetComponentInParent<Canvas>().scaleFactor;
 
