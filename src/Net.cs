@@ -138,19 +138,18 @@ public class Net : MonoBehaviour
 
     /// <summary>
     /// Every ring below the top row gets springs to the row above: a straight one in the outer
-    /// columns, and diagonal ones to the upper left and upper right where those exist. The
-    /// hard-coded 5 and 4 assume sizeA and sizeB are 5.
+    /// columns, and diagonal ones to the upper left and upper right where those exist.
     /// </summary>
     private void initJoints()
     {
         //these spring joints make up a matrix (the 'net') and have a 'look and feel' that moves nicely
-        for (int a = 0; a < 5; a++)
+        for (int a = 0; a < sizeA; a++)
         {
-            for (int b = 1; b < 5; b++)
+            for (int b = 1; b < sizeB; b++)
             {
                 // The outer columns get the straight spring because they have a diagonal on one
                 // side only.
-                if (a == 0 || a == 4)
+                if (a == 0 || a == sizeA - 1)
                 {
                     SpringJoint2D sjSide = netDots[a, b].AddComponent<SpringJoint2D>();
                     sjSide.autoConfigureDistance = autoDist;
@@ -174,7 +173,7 @@ public class Net : MonoBehaviour
                     sjLeft.distance = manDist;
                     createLine(netDots[a, b], netDots[a-1, b-1]);
                 }
-                if (a < 4)
+                if (a < sizeA - 1)
                 {
                     SpringJoint2D sjRight = netDots[a, b].AddComponent<SpringJoint2D>();
                     sjRight.autoConfigureDistance = autoDist;
@@ -194,11 +193,11 @@ public class Net : MonoBehaviour
     private void initJoints_dist()
     {
         //these distance joints make up a matrix (the 'net')
-        for (int a = 0; a < 5; a++)
+        for (int a = 0; a < sizeA; a++)
         {
-            for (int b = 1; b < 5; b++)
+            for (int b = 1; b < sizeB; b++)
             {
-                if (a == 0 || a == 4)
+                if (a == 0 || a == sizeA - 1)
                 {
                     DistanceJoint2D sjSide = netDots[a, b].AddComponent<DistanceJoint2D>();
                     sjSide.autoConfigureDistance = autoDist;
@@ -214,7 +213,7 @@ public class Net : MonoBehaviour
                     sjLeft.connectedBody = netDots[a - 1, b - 1].GetComponent<Rigidbody2D>();
                     createLine(netDots[a, b], netDots[a - 1, b - 1]);
                 }
-                if (a < 4)
+                if (a < sizeA - 1)
                 {
                     DistanceJoint2D sjRight = netDots[a, b].AddComponent<DistanceJoint2D>();
                     sjRight.autoConfigureDistance = autoDist;
@@ -231,11 +230,11 @@ public class Net : MonoBehaviour
     private void initJoints_fixed()
     {
         //these fixed joints make up a matrix (the 'net')
-        for (int a = 0; a < 5; a++)
+        for (int a = 0; a < sizeA; a++)
         {
-            for (int b = 1; b < 5; b++)
+            for (int b = 1; b < sizeB; b++)
             {
-                if (a == 0 || a == 4)
+                if (a == 0 || a == sizeA - 1)
                 {
                     FixedJoint2D sjSide = netDots[a, b].AddComponent<FixedJoint2D>();
                     sjSide.autoConfigureConnectedAnchor = autoConnect;
@@ -253,7 +252,7 @@ public class Net : MonoBehaviour
                     sjLeft.dampingRatio = dampR;
                     createLine(netDots[a, b], netDots[a - 1, b - 1]);
                 }
-                if (a < 4)
+                if (a < sizeA - 1)
                 {
                     FixedJoint2D sjRight = netDots[a, b].AddComponent<FixedJoint2D>();
                     sjRight.autoConfigureConnectedAnchor = autoConnect;
@@ -291,9 +290,9 @@ public class Net : MonoBehaviour
     private void startNet()
     {
         //turn on gravity for every ring of the net
-        for (int a = 0; a < 5; a++)
+        for (int a = 0; a < sizeA; a++)
         {
-            for (int b = 0; b < 5; b++)
+            for (int b = 0; b < sizeB; b++)
             {
                 Rigidbody2D rb = netDots[a, b].GetComponent<Rigidbody2D>();
                 rb.gravityScale = 1f;
