@@ -138,7 +138,7 @@ public class AnalyticsController : MonoBehaviour
         isMissionAbandoned = false;
 
         // Taken before SetMissionName so a changed name below marks a brand new mission.
-        int test = GetMissionName();
+        int previousMissionName = GetMissionName();
 
         // These starts advance the persisted mission ID; only "startButton" also advances the
         // name, so a revive or retry keeps the name under a new ID.
@@ -158,10 +158,10 @@ public class AnalyticsController : MonoBehaviour
         else
         {
             // Level-based starts report the 1-based level number as both ID and name.
-            int temp = Manager.instance.seqLevel + 1;
+            int levelNumber = Manager.instance.seqLevel + 1;
 
-            tempMissionID = temp.ToString();
-            tempMissionName = temp.ToString();
+            tempMissionID = levelNumber.ToString();
+            tempMissionName = levelNumber.ToString();
         }
 
 
@@ -175,7 +175,7 @@ public class AnalyticsController : MonoBehaviour
             missionStartedType = "replay";
             obstacleNumber = 1;
         }
-        else if ((test != GetMissionName()) || typeIs == "levels")
+        else if ((previousMissionName != GetMissionName()) || typeIs == "levels")
         {
             missionStartedType = "new";
             obstacleNumber = 0;

@@ -297,10 +297,10 @@ public class Ball : MonoBehaviour
 			rb.gravityScale =  1.5f-(0.9f * newV); 
 			// Upward kick scales with aspect ratio, e.g. 50 times 0.5 gives 25 on a 1080 by 2160
 			// screen.
-			Vector2 f2 = new Vector2(0, 50f) * ratio;
+			Vector2 kick = new Vector2(0, 50f) * ratio;
 			// reduce bounce
 
-			rb.AddForce(f2, ForceMode2D.Impulse);
+			rb.AddForce(kick, ForceMode2D.Impulse);
 			col.sharedMaterial = restingMat;
 			rb.angularDrag = 0.6f;
 			rb.drag = 0.6f;

@@ -69,9 +69,9 @@ public class BallButton : MonoBehaviour {
 
 	void alphaSelectedBall(float transparency)
 	{
-		Color objectA = buImage.color;
-		objectA.a = transparency;
-		buImage.color = objectA;
+		Color color = buImage.color;
+		color.a = transparency;
+		buImage.color = color;
 	}
 
 	/// <summary>

@@ -111,18 +111,18 @@ public class EmitterManager : MonoBehaviour
     IEnumerator UpdateEmitterCo()
     {
         bool workDone = false;
-        int ballCount = 0;
+        int emitterIndex = 0;
         
         while (!workDone)
         { 
             // Yields first, so the first reload happens on the next frame.
             yield return null;
 
-            emitters[ballCount].UpdateEmitter();
+            emitters[emitterIndex].UpdateEmitter();
 
-            ballCount++;
+            emitterIndex++;
             // Stops after index 9, matching the ten entries in emitters.
-            if(ballCount > 9)
+            if(emitterIndex > 9)
             {
                 workDone = true;
             }

@@ -214,11 +214,11 @@ public class shop : MonoBehaviour {
 
 				// Manager.instance.ballSheets maps a slot to one of the five loaded sheets in
 				// ballSheets, so its values must stay in 0..4.
-				int tempInd = Manager.instance.ballSheets[balIter];
+				int sheetId = Manager.instance.ballSheets[balIter];
 
-				Sprite[] temps = ballSheets[tempInd];
-				Sprite temps_info = (ballSheets[tempInd])[Manager.instance.ballSets[balIter,0]];
-				sb.Setup(balIter,tempInd,ballsUnlockedArray[balIter],temps_info,infos[balIter],temps,isNew);
+				Sprite[] sheet = ballSheets[sheetId];
+				Sprite ballSprite = (ballSheets[sheetId])[Manager.instance.ballSets[balIter,0]];
+				sb.Setup(balIter,sheetId,ballsUnlockedArray[balIter],ballSprite,infos[balIter],sheet,isNew);
 				balIter++;
 			}
 			// After the fifth row balIter is 15, so the last row drops an extra 200 units; e.g.
@@ -269,8 +269,8 @@ public class shop : MonoBehaviour {
 
 				// hoopSprites and hoopsUnlockedArray must have at least 8 entries, one per slot in
 				// creation order.
-				Sprite temps_hoop = hoopSprites[hoopIter];
-				sb.Setup(hoopIter,hoopsUnlockedArray[hoopIter],temps_hoop,isNew);
+				Sprite hoopSprite = hoopSprites[hoopIter];
+				sb.Setup(hoopIter,hoopsUnlockedArray[hoopIter],hoopSprite,isNew);
 
 				hoopIter++;
 			}
