@@ -3,9 +3,6 @@ using UnityEngine;
 [System.Serializable]
 public class Sound
 {
-    /// <summary>
-    /// Hidden in the Inspector, so it is not set per sound in the editor.
-    /// </summary>
     public string name;
     public AudioClip clip;
 
@@ -14,6 +11,9 @@ public class Sound
     [Range(.1f, 3)]
     public float pitch;
 
+    /// <summary>
+    /// Hidden in the Inspector, so it is not set per sound in the editor.
+    /// </summary>
     [HideInInspector]
     public AudioSource source;
 
